@@ -240,8 +240,7 @@ namespace torneTec.HostCoreServer.DeviceListProvider
             }
             set
             {
-                // Only the string is replaced here; the criterion field is not updated.
-                this.filterCriteria = (string)value;
+                this.FilterCriteria = value;
             }
         }
 

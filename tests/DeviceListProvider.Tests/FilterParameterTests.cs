@@ -6,7 +6,7 @@ using ComFilterParameter = torneTec.HostCoreServer.DeviceListProvider.ComAccess.
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-namespace DeviceListProvider.Tests
+namespace torneTec.HostCoreServer.DeviceListProvider.Tests
 {
     public class FilterParameterTests
     {

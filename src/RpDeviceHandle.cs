@@ -1,5 +1,4 @@
 using System;
-using System.Linq;
 using System.Runtime.InteropServices;
 using torneTec.HostCoreServer.DeviceListProvider.Constants;
 using torneTec.HostCoreServer.DeviceListProvider.LowLevelAccess;

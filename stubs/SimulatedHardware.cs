@@ -58,8 +58,7 @@ namespace torneTec.HostCoreServer.DeviceListProvider.Simulation
         public static void Attach(SimulatedSystem system)
         {
             Attached.Add(system);
-            if (SystemAttached != null)
-                SystemAttached(system, EventArgs.Empty);
+            SystemAttached?.Invoke(system, EventArgs.Empty);
         }
 
         /// <summary>
@@ -175,14 +174,12 @@ namespace torneTec.HostCoreServer.DeviceListProvider.Simulation
 
         internal void RaiseDetached()
         {
-            if (Detached != null)
-                Detached(this, EventArgs.Empty);
+            Detached?.Invoke(this, EventArgs.Empty);
         }
 
         internal void RaiseHidden()
         {
-            if (HiddenChanged != null)
-                HiddenChanged(this, EventArgs.Empty);
+            HiddenChanged?.Invoke(this, EventArgs.Empty);
         }
     }
 

@@ -101,8 +101,8 @@ namespace torneTec.HostCoreServer.DeviceListProvider
                 {
                     if (CheckFilterParameter(value, filterValue))
                     {
+                        this.criterion = (FilterCriterion)Enum.Parse(typeof(FilterCriterion), value);
                         this.filterCriteria = value;
-                        this.criterion = (FilterCriterion)Enum.Parse(typeof(FilterCriterion), filterCriteria);
                     }
                     else
                     {
@@ -195,7 +195,7 @@ namespace torneTec.HostCoreServer.DeviceListProvider
         {
             // The value and the criterion string are combined with XOR, so two equal parameters
             // hash the same.
-            return this.filterValue.GetHashCode() ^ this.filterCriteria.GetHashCode();
+            return (this.filterValue?.GetHashCode() ?? 0) ^ this.filterCriteria.GetHashCode();
         }
 
         #endregion IComparable implementation

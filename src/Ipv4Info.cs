@@ -89,8 +89,7 @@ namespace torneTec.HostCoreServer.DeviceListProvider
             {
                 // This turns the stored uint back into text. It round-trips with the AddressText
                 // setter because both use the same byte order.
-                IPAddress ipAddress = new IPAddress(this.ipAddress);
-                return ipAddress.ToString();
+                return new IPAddress(this.ipAddress).ToString();
             }
             set
             {
@@ -188,12 +187,10 @@ namespace torneTec.HostCoreServer.DeviceListProvider
             Ipv4Info otherInfo = obj as Ipv4Info;
             if (otherInfo == null)
                 return false;
-            bool serielNumberEqual = (otherInfo.SerialNumber == this.SerialNumber);
             // Equality depends on the type, the address and the serial number; GetHashCode uses
             // the same two numbers.
-            return ((this.TypeName.Equals(otherInfo.TypeName)) && (this.ipAddress.Equals(otherInfo.ipAddress))
-                 &&
-                serielNumberEqual);
+            return this.TypeName.Equals(otherInfo.TypeName) && this.ipAddress.Equals(otherInfo.ipAddress)
+                && otherInfo.SerialNumber == this.SerialNumber;
         }
 
         /// <summary>

@@ -85,9 +85,7 @@ namespace torneTec.HostCoreServer.DeviceListProvider.ComAccess
       /// </summary>
       public DeviceFilterParameter()
       {
-         string filterCriteria = FilterCriterion.InterfaceType.ToString();
-         uint filterValue = 0;
-         this.filterParameter = new HostCoreServer.DeviceListProvider.DeviceFilterParameter<IComparable>(filterCriteria, filterValue);
+         this.filterParameter = new HostCoreServer.DeviceListProvider.DeviceFilterParameter<IComparable>(FilterCriterion.InterfaceType.ToString(), 0u);
       }
 
       /// <summary>

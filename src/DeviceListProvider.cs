@@ -131,7 +131,7 @@ namespace torneTec.HostCoreServer.DeviceListProvider
                 ? HWOperator.Communication.CreateHWConnection(system.Generation, system.SerialNumber, IPAddress.Parse(ipv4Info.AddressText))
                 : HWOperator.Communication.CreateHWConnection(system.Generation, system.SerialNumber, system);
             CommonDeviceHandle handle = system.Generation == HWGeneration.SmartHil
-                ? (CommonDeviceHandle)new HilDeviceHandle(connection, linkInfo, owner)
+                ? new HilDeviceHandle(connection, linkInfo, owner)
                 : new RpDeviceHandle(connection, linkInfo, owner);
             handle.Disposed += delegate { this.deviceHandleList.Remove(handle); };
             this.deviceHandleList.Add(handle);
